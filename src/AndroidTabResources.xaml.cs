@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Housing
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class AndroidTabResources : ResourceDictionary
+    {
+        public AndroidTabResources()
+        {
+            // Loads the XAML templates and styles; without it the dictionary stays empty.
+            InitializeComponent();
+        }
+    }
+}

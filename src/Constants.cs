@@ -1,0 +1,10 @@
+namespace Housing {
+    /// <summary>
+    /// Base addresses of the web portal and the back-end API.
+    /// </summary>
+    public static class Constants {
+        public static string ApplicationURL = "https://portal.example";
+
+        public static string WebApiUrl = "https://service.example";
+    }
+}

@@ -1,0 +1,16 @@
+using UXDivers.Grial;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Housing
+{
+    [XamlFilePath("Themes\\HazeTheme.xaml")]
+    public partial class HazeTheme : ResourceDictionary
+    {
+        public HazeTheme()
+        {
+            // Loads the XAML resources; without it this dictionary stays empty.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Housing
+{
+    public class NavigationCategoryData
+    {
+        public string Name { get; set; }
+        public string Icon { get; set; }
+        
+        public NavigationCategoryData()
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using UXDivers.Grial;
+
+namespace Housing
+{
+    [XamlFilePath("Styles\\TabControl\\SimpleTabResources.xaml")]
+    public partial class SimpleTabResources : ResourceDictionary
+    {
+        public SimpleTabResources()
+        {
+            // Loads SimpleTabStyle from the XAML; without it this dictionary stays empty.
+            InitializeComponent();
+        }
+    }
+}

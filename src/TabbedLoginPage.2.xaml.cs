@@ -1,0 +1,7 @@
+using Xamarin.Forms;
+
+namespace Housing
+{
+    public partial class TabbedLoginPage : ContentPage {
+	}
+}

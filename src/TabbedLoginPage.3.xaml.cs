@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Housing
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TabbedLoginPage : ContentPage
+    {
+        public TabbedLoginPage()
+        {
+            // Builds the page from its markup; named elements exist only afterwards.
+            InitializeComponent();
+        }
+    }
+}
