@@ -6,5 +6,7 @@ namespace Housing {
         public static string ApplicationURL = "https://portal.example";
 
         public static string WebApiUrl = "https://service.example";
+
+        public static string GraphUrl = "https://graph.microsoft.com/";
     }
 }

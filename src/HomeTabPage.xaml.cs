@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using FFImageLoading.Forms;
-using FFImageLoading.Svg.Forms;
 using UXDivers.Grial;
 
 using Xamarin.Forms;
@@ -18,6 +17,8 @@ namespace Housing
         public HomeTabPage()
         {
             InitializeComponent();
+            homeGrid.ItemTemplate = HomeItemTemplate;
+            notificationsList.ItemTemplate = NotificationItemTemplate;
             BindingContext = new
             {
                 HomeViewModel = new HomeViewModel(),
@@ -32,6 +33,8 @@ namespace Housing
         public HomeTabPage(int index)
         {
             InitializeComponent();
+            homeGrid.ItemTemplate = HomeItemTemplate;
+            notificationsList.ItemTemplate = NotificationItemTemplate;
             BindingContext = new
             {
                 HomeViewModel = new HomeViewModel(),

@@ -311,7 +311,7 @@ namespace Housing
 
                 HttpClient httpClient = new HttpClient(new HttpClientHandler());
 
-                string requestUri = "https://graph.microsoft.com/beta/me/photo/$value";
+                string requestUri = Constants.GraphUrl + "beta/me/photo/$value";
 
                 var Request = new HttpRequestMessage(HttpMethod.Get, requestUri);
                 Request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", UserSettings.AccessToken);

@@ -23,9 +23,9 @@ namespace Housing
 
         public static string returnUri = "https://housingmobileapp.example/.auth/login/done";
 
-        private const string GraphUrl = "https://graph.microsoft.com/beta/me/";
-        private const string ManagerGraphUrl = "https://graph.microsoft.com/v1.0/me/manager";
-        private const string PushAdminUrl = "https://graph.microsoft.com/v1.0/groups/YOUR_GROUP_ID/members";
+        private static string GraphUrl => Constants.GraphUrl + "beta/me/";
+        private static string ManagerGraphUrl => Constants.GraphUrl + "v1.0/me/manager";
+        private static string PushAdminUrl => Constants.GraphUrl + "v1.0/groups/YOUR_GROUP_ID/members";
         private const string graphResourceUri = "https://graph.microsoft.com/";
 
         public async Task OnSignInAsync()

@@ -1,6 +1,5 @@
 namespace Housing
 {
-    using Housing.Services;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 

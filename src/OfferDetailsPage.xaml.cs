@@ -1,5 +1,4 @@
 using Housing.Models;
-using Housing.ViewModels.Offers;
 using System;
 using Xamarin.Forms;
 

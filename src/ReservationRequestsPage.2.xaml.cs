@@ -8,11 +8,6 @@ namespace Housing
 {
 	public partial class ReservationRequestsPage : ContentPage
 	{
-		public ReservationRequestsPage()
-		{
-			InitializeComponent();
-		}
-
 		/// <summary>
 		/// Resources is assigned before any GetStaticResource call below, because that lookup
 		/// checks the page dictionary first. Moving this later would make "AndroidTabStyle" resolve
@@ -43,12 +38,12 @@ namespace Housing
 				"WaitingRequestList",
 				"StringWaitingRequests",
 				WaitingRequestListView_ItemTapped,
-				new DataTemplate(CreateWaitingRequestCell)));
+				CreateReservationRequestItemTemplate()));
 			tabControl.Tabs.Add(CreateRequestsTab(
 				"MyRequestList",
 				"StringMyRequests",
 				MyRequestListView_ItemTapped,
-				new DataTemplate(CreateMyRequestCell)));
+				CreateMyReservationItemTemplate()));
 
 			Content = tabControl;
 		}

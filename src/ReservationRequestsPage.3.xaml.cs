@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Housing
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ReservationRequestsPage : ContentPage
     {
         private const string MainWrapperPaddingKey = "MainWrapperPadding";

@@ -11,6 +11,9 @@ namespace Housing
             InitializeComponent();
 
             Master = new MainMenuPage(LaunchPageInDetail);
+            Detail = new NavigationPage(new HomeTabPage());
+            if (!App.IsLogged)
+                Navigation.PushModalAsync(new NavigationPage(new LoginPage()));
         }
 
         void LaunchPageInDetail(Page page)

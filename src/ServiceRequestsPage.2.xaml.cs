@@ -3,12 +3,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Input;
 
-using Housing.Data.DbModels;
-using Housing.Utils.DataFactories;
-using Housing.Utils.Framework;
-using Housing.Utils.Framework.BaseModels;
 using Housing.Views;
-using Housing.Views.Building;
 using Refit;
 
 using UXDivers.Grial;
@@ -48,13 +43,13 @@ namespace Housing
         "WaitingRequestList",
         "StringWaitingRequests",
         WaitingRequestListView_ItemTapped,
-        new DataTemplate(CreateWaitingRequestCell)));
+        CreateServiceRequestItemTemplate()));
 
       tabControl.Tabs.Add(CreateRequestsTab(
         "MyRequestList",
         "StringMyRequests",
         MyRequestListView_ItemTapped,
-        new DataTemplate(CreateMyRequestCell)));
+        CreateMyServiceItemTemplate()));
 
       SetValue(ContentProperty, tabControl);
     }

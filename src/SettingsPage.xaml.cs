@@ -9,7 +9,7 @@ namespace Housing
         public SettingsPage()
         {
             InitializeComponent();
-            BindingContext = new NotificationsViewModel();
+            BindingContext = new SettingViewModel();
         }
 
         /// <summary>

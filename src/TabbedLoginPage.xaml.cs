@@ -4,10 +4,12 @@ using Xamarin.Forms.Xaml;
 
 namespace Housing
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TabbedLoginPage : ContentPage
     {
         public TabbedLoginPage()
         {
+            // Builds the page from its markup; named elements exist only afterwards.
             InitializeComponent();
         }
 

@@ -1,7 +1,0 @@
-using Xamarin.Forms;
-
-namespace Housing
-{
-    public partial class TabbedLoginPage : ContentPage {
-	}
-}
