@@ -35,7 +35,9 @@ namespace Housing
                 new Offer { Type = "Land - أرض", Icon = "landIcon.png" },
             };
             ContinueToOfferDetailsCommand = new Command<Offer>(async offer => await _navigation.PushAsync(new OfferDetailsPage(offer)));
-            OnSwapDirectionCommand = new Command(SwipeDirectionLayout);
+            OnSwapDirectionCommand = new Command(RtlSwapHelper.SwapDirection);
+            // The direction changes on the main thread after the swap, so the icon follows the change.
+            CultureSettings.LayoutDirectionService.LayoutDirectionChanged += (sender, args) => UpdateRtlIcon();
             UpdateRtlIcon();
         }
 
@@ -91,12 +93,6 @@ namespace Housing
         {
             get { return _description; }
             set { SetProperty(ref _description, value); }
-        }
-
-        public void SwipeDirectionLayout()
-        {
-            RtlSwapHelper.SwapDirection();
-            UpdateRtlIcon();
         }
 
         void UpdateRtlIcon()

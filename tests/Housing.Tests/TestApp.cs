@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using Microsoft.AspNetCore.Builder;
+using Phone;
+using Rg.Plugins.Popup.Services;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Housing.Tests
+{
+    /// <summary>
+    /// Starts the housing server once for all tests, and for each test a new app on the phone
+    /// stand-in with its own settings folder; answers queued here are the user's next input lines.
+    /// </summary>
+    public static class TestApp
+    {
+        static readonly Lazy<string> server = new Lazy<string>(() =>
+        {
+            var app = HousingServer.HousingServerApp.Build(new[] { "--urls", "http://127.0.0.1:0" });
+            app.StartAsync().GetAwaiter().GetResult();
+            return app.Urls.First() + "/";
+        });
+        static readonly Queue<string> answers = new Queue<string>();
+        static PhoneHost phone;
+
+        public static string ServerUrl => server.Value;
+
+        public static readonly HttpClient Web = new HttpClient();
+
+        public static PhoneHost Start()
+        {
+            phone?.Stop();
+            answers.Clear();
+            PopupNavigation.Instance.PopAllAsync();
+            phone = new PhoneHost();
+            var data = Path.Combine(Path.GetTempPath(), "housing-tests", Guid.NewGuid().ToString("N"));
+            phone.Start(ServerUrl, data, () => answers.Count > 0 ? answers.Dequeue() : "", TextWriter.Null);
+            return phone;
+        }
+
+        public static void Answer(params string[] lines)
+        {
+            foreach (var line in lines)
+                answers.Enqueue(line);
+        }
+
+        /// <summary>Starts the app and signs in with the account through the login page.</summary>
+        public static PhoneHost SignedIn(string account)
+        {
+            var host = Start();
+            Answer(account);
+            host.Run("tap Log in");
+            Assert.True(App.IsLogged, "signed in as " + account);
+            return host;
+        }
+
+        public static string Get(string path) => Web.GetStringAsync(ServerUrl + path).GetAwaiter().GetResult();
+    }
+}
