@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using Plugin.LatestVersion;
-using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xunit;
 
@@ -9,13 +8,6 @@ namespace Housing.Tests
 {
     public class SignInTests
     {
-        static string Dialog() => string.Join(" ", ((SimpleDialogNoTitleInverse)PopupNavigation.Instance.PopupStack.Last())
-            .LogicalChildren.OfType<Element>().SelectMany(Texts));
-
-        static System.Collections.Generic.IEnumerable<string> Texts(Element element) =>
-            (element is Label label ? new[] { label.Text } : new string[0])
-            .Concat(((IElementController)element).LogicalChildren.SelectMany(Texts));
-
         [Fact]
         public void SignInLoadsTheProfileAndOpensTheProfileTab()
         {
@@ -63,7 +55,7 @@ namespace Housing.Tests
 
             Assert.False(App.IsLogged);
             Assert.Null(App.Employee);
-            Assert.Contains(message, Dialog());
+            Assert.Contains(message, TestApp.Dialog());
             Assert.Single(phone.App.MainPage.Navigation.ModalStack);
         }
 
@@ -128,7 +120,7 @@ namespace Housing.Tests
             void Expect(string message)
             {
                 phone.Run(() => vm.SignUpCommand.Execute(null));
-                Assert.Contains(message, Dialog());
+                Assert.Contains(message, TestApp.Dialog());
                 phone.Run("back");
             }
 
@@ -150,7 +142,7 @@ namespace Housing.Tests
             phone.Run("type Confirm password secret1");
 
             phone.Run("tap Sign up");
-            Assert.Contains("Thank you for sign up", Dialog());
+            Assert.Contains("Thank you for sign up", TestApp.Dialog());
             Assert.IsType<LoginPage>(((NavigationPage)phone.App.MainPage.Navigation.ModalStack[0]).CurrentPage);
         }
 

@@ -6,6 +6,7 @@ using System.Net.Http;
 using Microsoft.AspNetCore.Builder;
 using Phone;
 using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,6 +36,7 @@ namespace Housing.Tests
         {
             phone?.Stop();
             answers.Clear();
+            Xamarin.Essentials.Permissions.StorageRead.Answer = null;
             PopupNavigation.Instance.PopAllAsync();
             phone = new PhoneHost();
             var data = Path.Combine(Path.GetTempPath(), "housing-tests", Guid.NewGuid().ToString("N"));
@@ -57,6 +59,14 @@ namespace Housing.Tests
             Assert.True(App.IsLogged, "signed in as " + account);
             return host;
         }
+
+        /// <summary>The texts of the dialog on top of the popup stack.</summary>
+        public static string Dialog() => string.Join(" ", ((SimpleDialogNoTitleInverse)PopupNavigation.Instance.PopupStack.Last())
+            .LogicalChildren.OfType<Element>().SelectMany(Texts));
+
+        static IEnumerable<string> Texts(Element element) =>
+            (element is Label label ? new[] { label.Text } : new string[0])
+            .Concat(((IElementController)element).LogicalChildren.SelectMany(Texts));
 
         public static string Get(string path) => Web.GetStringAsync(ServerUrl + path).GetAwaiter().GetResult();
     }
