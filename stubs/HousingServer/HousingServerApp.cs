@@ -78,45 +78,20 @@ namespace HousingServer
                     r.FileName = post.fileName ?? r.FileName;
                     r.FilePath = @"D:\home\site\wwwroot\Files\" + name;
                 }
-                lock (store)
-                {
-                    r.ID = store.Services.Count + 1;
-                    r.UnitName = post.unitName;
-                    r.Status = "Pending";
-                    r.WaitingFor = store.ApproverOf(r.WorkEmail, r.ReportedTo);
-                    r.RejectionReason = "";
-                    r.DateMade ??= DateTime.Now;
-                    store.Services.Add(r);
-                }
-                return Results.Text("Request saved successfully");
+                return store.Add(store.Services, r, post.unitName);
             });
             app.MapPost("/api/services/requests/{requestId:int}/{type}", (int requestId, string type) =>
-                store.Decide(store.Services, requestId, type,
-                    r => store.ApproverOf(r.WorkEmail, r.ReportedTo, r.WaitingFor),
-                    (r, status, approver) => r with { Status = status, WaitingFor = "", RejectionReason = status == "Declined" ? "Declined by " + approver : r.RejectionReason ?? "" }));
+                store.Decide(store.Services, requestId, type));
 
             app.MapGet("/api/housing/requests", () => store.Snapshot(store.Housing));
             app.MapPost("/api/housing/requests", (HousingPost post) =>
             {
                 if (post?.housingReg == null)
                     return Results.Text("The request has no housing details.", statusCode: 400);
-                var r = post.housingReg;
-                lock (store)
-                {
-                    r.ID = store.Housing.Count + 1;
-                    r.UnitName = post.unitName;
-                    r.Status = "Pending";
-                    r.WaitingFor = store.ApproverOf(r.WorkEmail, r.ReportedTo);
-                    r.RejectionReason = "";
-                    r.DateMade ??= DateTime.Now;
-                    store.Housing.Add(r);
-                }
-                return Results.Text("Request saved successfully");
+                return store.Add(store.Housing, post.housingReg, post.unitName);
             });
             app.MapPost("/api/housing/requests/{requestId:int}/{type}", (int requestId, string type) =>
-                store.Decide(store.Housing, requestId, type,
-                    r => store.ApproverOf(r.WorkEmail, r.ReportedTo, r.WaitingFor),
-                    (r, status, approver) => r with { Status = status, WaitingFor = "", RejectionReason = status == "Declined" ? "Declined by " + approver : r.RejectionReason ?? "" }));
+                store.Decide(store.Housing, requestId, type));
 
             app.MapPost("/api/offers", (Offer offer) =>
             {
@@ -236,16 +211,31 @@ namespace HousingServer
             }
 
             /// <summary>The mail of the requester's manager, else the one the request names, never null.</summary>
-            public string ApproverOf(string workEmail, string reportedTo, string waitingFor = null)
+            string ApproverOf(Request r)
             {
-                if (!string.IsNullOrEmpty(waitingFor))
-                    return waitingFor;
-                var manager = data.Employees.FirstOrDefault(x => Same(x.Mail, workEmail))?.Manager;
-                return !string.IsNullOrEmpty(manager) ? manager : reportedTo ?? "";
+                if (!string.IsNullOrEmpty(r.WaitingFor))
+                    return r.WaitingFor;
+                var manager = data.Employees.FirstOrDefault(x => Same(x.Mail, r.WorkEmail))?.Manager;
+                return !string.IsNullOrEmpty(manager) ? manager : r.ReportedTo ?? "";
             }
 
-            public IResult Decide<T>(List<T> list, int id, string type, Func<T, string> approverOf, Func<T, string, string, T> decide)
-                where T : IRequest
+            /// <summary>Keeps a new request, pending and waiting for the requester's manager.</summary>
+            public IResult Add<T>(List<T> list, T r, string unitName) where T : Request
+            {
+                lock (this)
+                {
+                    r.ID = list.Count + 1;
+                    r.UnitName = unitName;
+                    r.Status = "Pending";
+                    r.WaitingFor = ApproverOf(r);
+                    r.RejectionReason = "";
+                    r.DateMade ??= DateTime.Now;
+                    list.Add(r);
+                }
+                return Results.Text("Request saved successfully");
+            }
+
+            public IResult Decide<T>(List<T> list, int id, string type) where T : Request
             {
                 var status = type?.ToLowerInvariant() switch { "accept" => "Accepted", "decline" => "Declined", _ => null };
                 if (status == null)
@@ -255,21 +245,18 @@ namespace HousingServer
                     var i = list.FindIndex(r => r.ID == id);
                     if (i < 0)
                         return Results.NotFound();
-                    var approver = approverOf(list[i]);
+                    var r = list[i];
+                    var approver = ApproverOf(r);
                     var name = data.Employees.FirstOrDefault(x => Same(x.Mail, approver))?.DisplayName;
-                    list[i] = decide(list[i], status, string.IsNullOrEmpty(name) ? approver : name);
+                    list[i] = (T)(r with { Status = status, WaitingFor = "", RejectionReason = status == "Declined" ? "Declined by " + (string.IsNullOrEmpty(name) ? approver : name) : r.RejectionReason ?? "" });
                 }
                 return Results.Ok();
             }
         }
     }
 
-    public interface IRequest
-    {
-        int ID { get; }
-    }
-
-    public record ServiceRequest : IRequest
+    /// <summary>What service and housing requests share.</summary>
+    public abstract record Request
     {
         public int ID { get; set; }
         public string Site { get; set; }
@@ -281,37 +268,26 @@ namespace HousingServer
         public string ReportedTo { get; set; }
         public int? UnitID { get; set; }
         public string UnitName { get; set; }
+        public string Status { get; set; }
+        public string WaitingFor { get; set; }
+        public string RejectionReason { get; set; }
+        public string MadeBy { get; set; }
+        public DateTime? DateMade { get; set; }
+    }
+
+    public record ServiceRequest : Request
+    {
         public string FileName { get; set; }
         public string FilePath { get; set; }
         public string ServiceType { get; set; }
         public string Note { get; set; }
-        public string Status { get; set; }
-        public string WaitingFor { get; set; }
-        public string RejectionReason { get; set; }
-        public string MadeBy { get; set; }
-        public DateTime? DateMade { get; set; }
     }
 
-    public record HousingRequest : IRequest
+    public record HousingRequest : Request
     {
-        public int ID { get; set; }
-        public string Site { get; set; }
-        public string Employee { get; set; }
-        public string EnglishName { get; set; }
-        public string WorkEmail { get; set; }
-        public string Department { get; set; }
-        public string Position { get; set; }
-        public string ReportedTo { get; set; }
-        public int? UnitID { get; set; }
-        public string UnitName { get; set; }
         public DateTime? StartDate { get; set; }
         public DateTime? EndDate { get; set; }
         public string Reason { get; set; }
-        public string Status { get; set; }
-        public string WaitingFor { get; set; }
-        public string RejectionReason { get; set; }
-        public string MadeBy { get; set; }
-        public DateTime? DateMade { get; set; }
     }
 
     public class ServicePost
