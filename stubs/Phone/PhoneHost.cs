@@ -223,7 +223,7 @@ namespace Phone
                         tabs.SelectedIndex = tab;
                     return true;
                 case "menu":
-                    if (App.MainPage is MasterDetailPage menu)
+                    if (App.MainPage is MasterDetailPage menu && menu.Navigation.ModalStack.Count == 0)
                         menu.IsPresented = !menu.IsPresented;
                     else
                         Print("no menu here");
