@@ -81,7 +81,9 @@ namespace Phone
             Directory.CreateDirectory(dataDir);
             CrossSettings.DataFolder = dataDir;
 
+            // A new start is a new install: online, no storage permission given, no popup open.
             Connectivity.Offline = false;
+            Permissions.StorageRead.Answer = null;
             Browser.Open = url => Print("browser: " + url);
             PhoneDialer.Dial = number => Print("calling " + number);
             Permissions.Ask = question =>
@@ -104,6 +106,7 @@ namespace Phone
 
             main.Send(_ =>
             {
+                PopupNavigation.Instance.PopAllAsync();
                 windows = new Windows();
                 App = new App();
                 App.NavigationProxy.Inner = windows;
