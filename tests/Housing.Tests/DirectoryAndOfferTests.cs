@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Phone;
-using Xamarin.Forms;
 using Xunit;
 
 namespace Housing.Tests
@@ -13,8 +12,7 @@ namespace Housing.Tests
         {
             phone.Run("tab 0");
             phone.Run("tap Phone directory");
-            var page = ((NavigationPage)((MasterDetailPage)phone.App.MainPage).Detail).CurrentPage;
-            return Assert.IsType<PhoneDirectoryListViewModel>(page.BindingContext);
+            return Assert.IsType<PhoneDirectoryListViewModel>(TestApp.Top(phone).BindingContext);
         }
 
         [Fact]

@@ -8,8 +8,6 @@ namespace Housing.Tests
 {
     public class HomeTabsTests
     {
-        static Page Top(Phone.PhoneHost phone) => ((NavigationPage)((MasterDetailPage)phone.App.MainPage).Detail).CurrentPage;
-
         [Fact]
         public void HomeTilesOpenTheirPages()
         {
@@ -19,9 +17,9 @@ namespace Housing.Tests
                 ("Phone directory", typeof(PhoneDirectoryListPage)), ("Community wall", typeof(ComingSoonPage)) })
             {
                 phone.Run("tap " + tile);
-                Assert.IsType(page, Top(phone));
+                Assert.IsType(page, TestApp.Top(phone));
                 phone.Run("back");
-                Assert.IsType<HomeTabPage>(Top(phone));
+                Assert.IsType<HomeTabPage>(TestApp.Top(phone));
             }
         }
 
@@ -35,7 +33,7 @@ namespace Housing.Tests
 
             phone.Run("menu");
             var wall = phone.Run("tap Community wall");
-            Assert.IsType<EventsListPage>(Top(phone));
+            Assert.IsType<EventsListPage>(TestApp.Top(phone));
             Assert.Contains("No results", wall);
         }
 
@@ -45,7 +43,7 @@ namespace Housing.Tests
             var phone = TestApp.SignedIn("ahmed.samir@lanrono.example");
             phone.Run("menu");
             phone.Run("tap Settings");
-            Assert.IsType<SettingViewModel>(Top(phone).BindingContext);
+            Assert.IsType<SettingViewModel>(TestApp.Top(phone).BindingContext);
 
             phone.Run("toggle Automatic");
             phone.Run("toggle Dark theme");
@@ -130,7 +128,7 @@ namespace Housing.Tests
             Assert.Contains("Lanrono Steel", about);
 
             phone.Run("tap Privacy policy");
-            var policy = Assert.IsType<PrivacyPolicyPage>(Top(phone));
+            var policy = Assert.IsType<PrivacyPolicyPage>(TestApp.Top(phone));
             Assert.False(((ActivityIndicator)policy.FindByName("syncIndicator")).IsRunning);
         }
     }

@@ -9,13 +9,11 @@ namespace Housing.Tests
 {
     public class ReservationRequestTests
     {
-        static Page Top(PhoneHost phone) => ((NavigationPage)((MasterDetailPage)phone.App.MainPage).Detail).CurrentPage;
-
         static ReservationRequestViewModel OpenList(PhoneHost phone)
         {
             phone.Run("tab 0");
             phone.Run("tap Housing requests");
-            return (ReservationRequestViewModel)Top(phone).BindingContext;
+            return (ReservationRequestViewModel)TestApp.Top(phone).BindingContext;
         }
 
         /// <summary>Asks for a Sokhna unit from the 10th to the 20th of next January.</summary>
@@ -30,8 +28,6 @@ namespace Housing.Tests
             return phone.Run("tap Request");
         }
 
-        static string Unique(string text) => text + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
-
         static string Open(PhoneHost phone, System.Collections.Generic.IList<HousingRegistration> list, string reason) =>
             phone.Run("tap " + (list.IndexOf(list.Single(r => r.Reason == reason)) + 1));
 
@@ -39,7 +35,7 @@ namespace Housing.Tests
         public void AnEmployeeAsksForAUnitForAPeriodAndSeesItInMyRequests()
         {
             var phone = TestApp.SignedIn("ahmed.samir@lanrono.example");
-            var reason = Unique("family visit");
+            var reason = TestApp.Unique("family visit");
 
             Assert.Contains("submitted successfully", AskForUnit(phone, reason));
             var list = phone.Run("tap Close");
@@ -57,22 +53,22 @@ namespace Housing.Tests
         public void TheManagerDeclinesAndTheEmployeeSeesWhy()
         {
             var phone = TestApp.SignedIn("ahmed.samir@lanrono.example");
-            var reason = Unique("training course");
+            var reason = TestApp.Unique("training course");
             AskForUnit(phone, reason);
             phone.Run("tap Close");
-            Assert.Contains("Waiting for", Open(phone, ((ReservationRequestViewModel)Top(phone).BindingContext).MyRequestList, reason));
+            Assert.Contains("Waiting for", Open(phone, ((ReservationRequestViewModel)TestApp.Top(phone).BindingContext).MyRequestList, reason));
 
             phone = TestApp.SignedIn("mona.fathy@lanrono.example");
             var vm = OpenList(phone);
             Assert.Equal(0, vm.TabIndex);
             Open(phone, vm.WaitingRequestList, reason);
-            Assert.IsType<ApproveReservationRequestPage>(Top(phone));
+            Assert.IsType<ApproveReservationRequestPage>(TestApp.Top(phone));
             phone.Run("tap Decline");
-            Assert.IsType<ReservationRequestsPage>(Top(phone));
+            Assert.IsType<ReservationRequestsPage>(TestApp.Top(phone));
 
             phone = TestApp.SignedIn("ahmed.samir@lanrono.example");
             var shown = Open(phone, OpenList(phone).MyRequestList, reason);
-            Assert.IsType<MyReservationRequestPage>(Top(phone));
+            Assert.IsType<MyReservationRequestPage>(TestApp.Top(phone));
             Assert.Contains("Declined by Mona Fathy", shown);
             Assert.Contains("10/01/" + (DateTime.Today.Year + 1), shown);
         }
@@ -81,7 +77,7 @@ namespace Housing.Tests
         public void TheManagerAcceptsAWaitingRequest()
         {
             var phone = TestApp.SignedIn("hana.mostafa@lanrono.example");
-            var reason = Unique("site audit");
+            var reason = TestApp.Unique("site audit");
             AskForUnit(phone, reason);
 
             phone = TestApp.SignedIn("mona.fathy@lanrono.example");
@@ -108,7 +104,7 @@ namespace Housing.Tests
             phone.Run("type Reason   ");
             Assert.Contains("enter the reason", phone.Run("tap Request"));
             phone.Run("tap Close");
-            Assert.IsType<NewReservationRequestPage>(Top(phone));
+            Assert.IsType<NewReservationRequestPage>(TestApp.Top(phone));
         }
 
         [Theory]

@@ -10,8 +10,6 @@ namespace Housing.Tests
 {
     public class ServiceRequestTests
     {
-        static Page Top(PhoneHost phone) => ((NavigationPage)((MasterDetailPage)phone.App.MainPage).Detail).CurrentPage;
-
         /// <summary>Files a plumbing request with an attached file through the new request page.</summary>
         static string FileRequest(PhoneHost phone, string description)
         {
@@ -28,20 +26,18 @@ namespace Housing.Tests
             return phone.Run("tap Send");
         }
 
-        static string Unique(string text) => text + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
-
         [Fact]
         public void AnEmployeeFilesARequestWithAnAttachmentAndSeesItInMyRequests()
         {
             var phone = TestApp.SignedIn("ahmed.samir@lanrono.example");
-            var description = Unique("leaking pipe");
+            var description = TestApp.Unique("leaking pipe");
 
             Assert.Contains("submitted successfully", FileRequest(phone, description));
             var list = phone.Run("tap Close");
 
             Assert.Contains("*1 My requests", list);
             Assert.Contains("Pending | mona.fathy@lanrono.example | 101 - B1", list);
-            var vm = (ServiceRequestViewModel)Top(phone).BindingContext;
+            var vm = (ServiceRequestViewModel)TestApp.Top(phone).BindingContext;
             var mine = vm.MyRequestList.Single(r => r.Note == description);
             Assert.Equal("leak.txt", mine.FileName);
             Assert.Equal("سباكة - Plumbing", mine.ServiceType);
@@ -52,23 +48,23 @@ namespace Housing.Tests
         public void TheManagerAcceptsAWaitingRequestAndOpensItsAttachment()
         {
             var phone = TestApp.SignedIn("ahmed.samir@lanrono.example");
-            var description = Unique("broken door");
+            var description = TestApp.Unique("broken door");
             FileRequest(phone, description);
             phone = TestApp.SignedIn("mona.fathy@lanrono.example");
             phone.Run("tab 0");
             phone.Run("tap Service requests");
-            var vm = (ServiceRequestViewModel)Top(phone).BindingContext;
+            var vm = (ServiceRequestViewModel)TestApp.Top(phone).BindingContext;
             Assert.Equal(0, vm.TabIndex);
             var index = vm.WaitingRequestList.IndexOf(vm.WaitingRequestList.Single(r => r.Note == description));
 
             phone.Run("tap " + (index + 1));
-            var page = Assert.IsType<ApproveServiceRequestPage>(Top(phone));
+            Assert.IsType<ApproveServiceRequestPage>(TestApp.Top(phone));
             var attachment = phone.Run("tap View attachment");
             var url = attachment.Substring(attachment.IndexOf("browser: ") + 9).Trim();
             Assert.Equal(description, TestApp.Web.GetStringAsync(url).GetAwaiter().GetResult());
             phone.Run("tap Accept");
 
-            Assert.IsType<ServiceRequestsPage>(Top(phone));
+            Assert.IsType<ServiceRequestsPage>(TestApp.Top(phone));
             Assert.DoesNotContain(vm.WaitingRequestList, r => r.Note == description);
             Assert.Equal("Accepted", (string)JArray.Parse(TestApp.Get("api/services/requests")).Single(r => (string)r["Note"] == description)["Status"]);
         }
@@ -77,22 +73,22 @@ namespace Housing.Tests
         public void TheEmployeeSeesTheDeclinedRequestWithItsReason()
         {
             var phone = TestApp.SignedIn("ahmed.samir@lanrono.example");
-            var description = Unique("no power");
+            var description = TestApp.Unique("no power");
             FileRequest(phone, description);
             phone = TestApp.SignedIn("mona.fathy@lanrono.example");
             phone.Run("tab 0");
             phone.Run("tap Service requests");
-            var waiting = ((ServiceRequestViewModel)Top(phone).BindingContext).WaitingRequestList;
+            var waiting = ((ServiceRequestViewModel)TestApp.Top(phone).BindingContext).WaitingRequestList;
             phone.Run(() => new NewServiceRequestViewModel(phone.App.MainPage.Navigation, waiting.Single(r => r.Note == description))
                 .OnRejectCommand.Execute(null));
 
             phone = TestApp.SignedIn("ahmed.samir@lanrono.example");
             phone.Run("tab 0");
             phone.Run("tap Service requests");
-            var mine = ((ServiceRequestViewModel)Top(phone).BindingContext).MyRequestList;
+            var mine = ((ServiceRequestViewModel)TestApp.Top(phone).BindingContext).MyRequestList;
             var shown = phone.Run("tap " + (mine.IndexOf(mine.Single(r => r.Note == description)) + 1));
 
-            Assert.IsType<MyServiceRequestPage>(Top(phone));
+            Assert.IsType<MyServiceRequestPage>(TestApp.Top(phone));
             Assert.Contains("Declined by Mona Fathy", shown);
             Assert.Contains("browser: " + TestApp.ServerUrl + "Files/", phone.Run("tap View attachment"));
         }
@@ -118,7 +114,7 @@ namespace Housing.Tests
             phone.Run("type Describe    ");
             Assert.Contains("describe your issue", phone.Run("tap Send"));
             phone.Run("tap Close");
-            Assert.IsType<NewServiceRequestPage>(Top(phone));
+            Assert.IsType<NewServiceRequestPage>(TestApp.Top(phone));
         }
 
         [Fact]
@@ -128,7 +124,7 @@ namespace Housing.Tests
             phone.Run("tab 0");
             phone.Run("tap Service requests");
             phone.Run("tap OnNewRequestCommand");
-            var vm = (NewServiceRequestViewModel)Top(phone).BindingContext;
+            var vm = (NewServiceRequestViewModel)TestApp.Top(phone).BindingContext;
 
             TestApp.Answer("Deny");
             Assert.Contains("Need to access your phone storage!", phone.Run("tap OnAttachCommand"));
@@ -145,13 +141,13 @@ namespace Housing.Tests
             var phone = TestApp.SignedIn("youssef.nabil@lanrono.example");
             phone.Run("tab 0");
             phone.Run("tap Service requests");
-            var vm = (ServiceRequestViewModel)Top(phone).BindingContext;
+            var vm = (ServiceRequestViewModel)TestApp.Top(phone).BindingContext;
             Assert.Empty(vm.MyRequestList);
             Assert.Equal(0, vm.TabIndex);
 
-            FileRequest(phone, Unique("cracked tile"));
+            FileRequest(phone, TestApp.Unique("cracked tile"));
             phone.Run("tap Close");
-            vm = (ServiceRequestViewModel)Top(phone).BindingContext;
+            vm = (ServiceRequestViewModel)TestApp.Top(phone).BindingContext;
             Assert.Single(vm.MyRequestList);
             Assert.Empty(vm.WaitingRequestList);
             Assert.Equal(1, vm.TabIndex);

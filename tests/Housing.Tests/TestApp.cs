@@ -36,8 +36,6 @@ namespace Housing.Tests
         {
             phone?.Stop();
             answers.Clear();
-            Xamarin.Essentials.Permissions.StorageRead.Answer = null;
-            PopupNavigation.Instance.PopAllAsync();
             phone = new PhoneHost();
             var data = Path.Combine(Path.GetTempPath(), "housing-tests", Guid.NewGuid().ToString("N"));
             phone.Start(ServerUrl, data, () => answers.Count > 0 ? answers.Dequeue() : "", TextWriter.Null);
@@ -67,6 +65,12 @@ namespace Housing.Tests
         static IEnumerable<string> Texts(Element element) =>
             (element is Label label ? new[] { label.Text } : new string[0])
             .Concat(((IElementController)element).LogicalChildren.SelectMany(Texts));
+
+        /// <summary>The page on top of the detail page's navigation.</summary>
+        public static Page Top(PhoneHost phone) => ((NavigationPage)((MasterDetailPage)phone.App.MainPage).Detail).CurrentPage;
+
+        /// <summary>The text with a suffix of its own, to find what this test sent among what others sent.</summary>
+        public static string Unique(string text) => text + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
 
         public static string Get(string path) => Web.GetStringAsync(ServerUrl + path).GetAwaiter().GetResult();
     }
