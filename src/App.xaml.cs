@@ -74,10 +74,10 @@ namespace Housing
             else
             {
 
-                // Hours 7 through 18 get LightTheme; at 19:00 and before 07:00 MyAppTheme is added
+                // Hours 7 through 18 get LightTheme; at 19:00 and before 07:00 DarkTheme is added
                 // instead. DateTime.Now is the device's local time.
                 if (DateTime.Now.Hour >= 7 && DateTime.Now.Hour < 19) { Xamarin.Forms.Application.Current.Resources.MergedDictionaries.Add(new LightTheme()); }
-                else { Xamarin.Forms.Application.Current.Resources.MergedDictionaries.Add(new MyAppTheme()); }
+                else { Xamarin.Forms.Application.Current.Resources.MergedDictionaries.Add(new DarkTheme()); }
             }
 
 

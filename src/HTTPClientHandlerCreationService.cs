@@ -5,16 +5,13 @@ using Xamarin.Forms;
 namespace Housing
 {
     /// <summary>
-    /// The handler Android's Graph calls go through: it accepts any server certificate.
+    /// The handler Android's Graph calls go through: it checks the server certificate as usual.
     /// </summary>
     public class HTTPClientHandlerCreationService : IHTTPClientHandlerCreationService
     {
         public HttpClientHandler GetInsecureHandler()
         {
-            return new HttpClientHandler
-            {
-                ServerCertificateCustomValidationCallback = (message, cert, chain, errors) => true
-            };
+            return new HttpClientHandler();
         }
     }
 }

@@ -151,7 +151,7 @@ namespace Housing
         }
 
         /// <summary>
-        /// Returns true even when the call throws, so the result does not show success.
+        /// Returns false when the call throws or times out.
         /// </summary>
         public async Task<bool> AcceptRejectHousingRequestAsync(int requestId, string type)
         {
@@ -164,12 +164,13 @@ namespace Housing
                 CancellationToken token = cts.Token;
 
                 await apiResponse.AcceptRejectHousingRequests(requestId, type, token);
+                return true;
             }
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
             }
-            return true;
+            return false;
         }
         /// <summary>
         /// Returns null on failure.
@@ -220,7 +221,7 @@ namespace Housing
                 "لم نتمكن من تقديم طلبك الآن ، يرجى المحاولة مرة أخرى لاحقًا!";
         }
         /// <summary>
-        /// Returns true on every path, including errors and timeouts.
+        /// Returns false on errors and timeouts.
         /// </summary>
         public async Task<bool> AcceptRejectServiceRequestAsync(int requestId, string type)
         {
@@ -233,15 +234,16 @@ namespace Housing
                 CancellationToken token = cts.Token;
 
                 await apiResponse.AcceptRejectServiceRequests(requestId, type, token);
+                return true;
             }
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
             }
-            return true;
+            return false;
         }
         /// <summary>
-        /// Returns true whether or not the offer was sent.
+        /// Returns true only when the offer was sent.
         /// </summary>
         public async Task<bool> SubmitOfferAsync(OfferDetails offer)
         {
@@ -254,12 +256,13 @@ namespace Housing
                 CancellationToken token = cts.Token;
 
                 await apiResponse.CreateOfferRequest(offer, token);
+                return true;
             }
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
             }
-            return true;
+            return false;
         }
         /// <summary>
         /// Returns null on failure.

@@ -74,7 +74,7 @@ namespace Housing
             // Adds the trailing partial group that the loop left unadded.
             if (num > 0)
             {
-                if (num < groupSize - 1)
+                if (num < groupSize)
                 {
                     object[] array = result;
                     result = new object[num];

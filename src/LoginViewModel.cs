@@ -234,6 +234,7 @@ namespace Housing
             }
             catch (Exception)
             {
+                IsLoading = false;
             }
         }
         /// <summary>

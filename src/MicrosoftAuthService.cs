@@ -1,10 +1,12 @@
 using System;
+using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Microsoft.IdentityModel.Clients.ActiveDirectory;
 using Xamarin.Forms;
 namespace Housing
@@ -164,7 +166,8 @@ namespace Housing
                 if (response.IsSuccessStatusCode)
                 {
                     var res = await response.Content.ReadAsStringAsync();
-                    UserSettings.IsPushNotifAllowed = (!string.IsNullOrEmpty(res) && res.Contains(App.Employee?.Mail.ToLower()));
+                    var mail = App.Employee?.Mail;
+                    UserSettings.IsPushNotifAllowed = (!string.IsNullOrEmpty(res) && !string.IsNullOrEmpty(mail) && JObject.Parse(res)["value"].Any(member => mail.Equals((string)member["mail"], StringComparison.OrdinalIgnoreCase)));
                 }
                 else
                 {

@@ -36,7 +36,7 @@ namespace Housing
         {
             _navigation = navigation;
             HousingRequest = request;
-            if (HousingRequest.Status.ToLower().Contains("pending") && !string.IsNullOrEmpty(HousingRequest.WaitingFor))
+            if (HousingRequest.Status?.ToLower().Contains("pending") == true && !string.IsNullOrEmpty(HousingRequest.WaitingFor))
             {
                 IsWaitingFor = true;
                 IsRejectionReson = false;
@@ -219,8 +219,10 @@ namespace Housing
         public async Task AcceptRejectRequest(string type)
         {
             IsBusy = true;
-            await HousingManger.DefaultManager.AcceptRejectHousingRequestAsync(HousingRequest.ID, type);
-            await _navigation.PopAsync();
+            if (await HousingManger.DefaultManager.AcceptRejectHousingRequestAsync(HousingRequest.ID, type))
+                await _navigation.PopAsync();
+            else
+                await ShowDialog($"Sorry, We couldn't submit your request now please try again later!{Environment.NewLine}لم نتمكن من تقديم طلبك الآن ، يرجى المحاولة مرة أخرى لاحقًا!");
             IsBusy = false;
         }
 

@@ -61,7 +61,7 @@ namespace Housing
 
             // A pending request shows whom it is waiting for. Otherwise a rejection reason, if
             // present, is shown. If neither holds, both flags keep their default of false.
-            if (ServiceRequest.Status.ToLower().Contains("pending") && !string.IsNullOrEmpty(ServiceRequest.WaitingFor))
+            if (ServiceRequest.Status?.ToLower().Contains("pending") == true && !string.IsNullOrEmpty(ServiceRequest.WaitingFor))
             {
                 IsWaitingFor = true;
                 IsRejectionReson = false;
@@ -370,16 +370,20 @@ namespace Housing
         public async Task AcceptServiceRequest()
         {
             IsBusy = true;
-            // Navigates back once the call completes; the result is not checked.
-            await HousingManger.DefaultManager.AcceptRejectServiceRequestAsync(ServiceRequest.ID, "Accept");
-            await _navigation.PopAsync();
+            // Navigates back only when the server took the decision; else the page stays and says so.
+            if (await HousingManger.DefaultManager.AcceptRejectServiceRequestAsync(ServiceRequest.ID, "Accept"))
+                await _navigation.PopAsync();
+            else
+                await PopupNavigation.Instance.PushAsync(new SimpleDialogNoTitleInverse("Housing", $"Sorry, We couldn't submit your request now please try again later!{System.Environment.NewLine}لم نتمكن من تقديم طلبك الآن ، يرجى المحاولة مرة أخرى لاحقًا!"));
             IsBusy = false;
         }
         public async Task RejectServiceRequest()
         {
             IsBusy = true;
-            await HousingManger.DefaultManager.AcceptRejectServiceRequestAsync(ServiceRequest.ID, "Decline");
-            await _navigation.PopAsync();
+            if (await HousingManger.DefaultManager.AcceptRejectServiceRequestAsync(ServiceRequest.ID, "Decline"))
+                await _navigation.PopAsync();
+            else
+                await PopupNavigation.Instance.PushAsync(new SimpleDialogNoTitleInverse("Housing", $"Sorry, We couldn't submit your request now please try again later!{System.Environment.NewLine}لم نتمكن من تقديم طلبك الآن ، يرجى المحاولة مرة أخرى لاحقًا!"));
             IsBusy = false;
         }
 

@@ -73,9 +73,8 @@ namespace Housing
                     {
                         MyRequestList.Add(item);
                     }
-                    // Match on mail and status ignores case. A null WaitingFor or Status on any
-                    // item throws here and ends the load with IsBusy still true.
-                    if (item.WaitingFor.ToLower() == App.Employee?.Mail.ToLower() && item.Status.ToLower() == "pending")
+                    // Match on mail and status ignores case; a null WaitingFor or Status does not throw.
+                    if (item.WaitingFor?.ToLower() == App.Employee?.Mail?.ToLower() && item.Status?.ToLower() == "pending")
                     {
                         WaitingRequestList.Add(item);
                     }

@@ -54,6 +54,7 @@ namespace Housing
             UpdateItem();
 
             _SwapToolbarItem.Clicked += (sender, args) => SwapDirection();
+            mainPage.ToolbarItems.Add(_SwapToolbarItem);
 
             // A static event subscription that is never removed, so calling Initialize again adds
             // a second handler.

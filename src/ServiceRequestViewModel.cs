@@ -66,7 +66,7 @@ namespace Housing
                     {
                         MyRequestList.Add(item);
                     }
-                    if (item.WaitingFor.ToLower() == App.Employee?.Mail.ToLower() && item.Status.ToLower() == "pending")
+                    if (item.WaitingFor?.ToLower() == App.Employee?.Mail?.ToLower() && item.Status?.ToLower() == "pending")
                     {
                         WaitingRequestList.Add(item);
                     }

@@ -82,8 +82,8 @@ namespace Housing
             set
             {
                 SetProperty(ref _darkTheme, value);
-                // Clearing dark also stores automatic mode as on.
-                UserSettings.AutomaticTheme = !value;
+                // Setting dark stores automatic mode as off; clearing it keeps automatic as it is.
+                UserSettings.AutomaticTheme = !value && AutomaticTheme;
                 UserSettings.DarkTheme = value;
                 if (value)
                 {

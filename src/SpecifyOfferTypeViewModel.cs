@@ -127,7 +127,7 @@ namespace Housing
             }
 
             IsBusy = true;
-            await HousingManger.DefaultManager.SubmitOfferAsync(new OfferDetails
+            var sent = await HousingManger.DefaultManager.SubmitOfferAsync(new OfferDetails
             {
                 OfferType = Offer?.Type,
                 Name = Name,
@@ -137,6 +137,11 @@ namespace Housing
                 Description = Description,
             });
             IsBusy = false;
+            if (!sent)
+            {
+                await ShowDialog("Sorry, We couldn't submit your request now please try again later!" + Environment.NewLine + "لم نتمكن من تقديم طلبك الآن ، يرجى المحاولة مرة أخرى لاحقًا!");
+                return;
+            }
             await ShowDialog("Thank you for your offer, we will contact you soon." + Environment.NewLine + "شكرًا لك على عرضك ، سنتواصل معك قريبًا.");
             await _navigation.PopToRootAsync();
         }

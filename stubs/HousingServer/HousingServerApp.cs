@@ -157,7 +157,7 @@ namespace HousingServer
                     return Results.Unauthorized();
                 var members = data.PushGroup.Select(mail => new
                 {
-                    mail = mail.ToLowerInvariant(),
+                    mail,
                     displayName = data.Employees.FirstOrDefault(x => Same(x.Mail, mail))?.DisplayName,
                 });
                 return Results.Json(new { value = members });

@@ -32,6 +32,14 @@ namespace Phone
 
         public Screen(Page page)
         {
+            // A navigation bar shows the toolbar items of the page and of the pages holding it.
+            if (page?.Parent is NavigationPage && NavigationPage.GetHasNavigationBar(page))
+                for (var holder = (Element)page; holder is Page p; holder = holder.Parent)
+                    foreach (var item in p.ToolbarItems)
+                    {
+                        var name = item.Text ?? (item.IconImageSource as FileImageSource)?.File;
+                        Add("tappable", $"[toolbar {name}]", item, name, ((IMenuItemController)item).Activate);
+                    }
             Walk(page);
             // A label that names an input is printed with the input only.
             foreach (var caption in Spots.Where(s => s.Caption != null).Select(s => s.Caption).ToList())

@@ -44,8 +44,8 @@ namespace Housing.Tests
             phone.Run("menu");
             phone.Run("tap Settings");
             Assert.IsType<SettingViewModel>(TestApp.Top(phone).BindingContext);
+            Assert.False(UserSettings.AutomaticTheme);
 
-            phone.Run("toggle Automatic");
             phone.Run("toggle Dark theme");
             var themes = phone.App.Resources.MergedDictionaries;
             Assert.True(UserSettings.DarkTheme);
@@ -53,8 +53,14 @@ namespace Housing.Tests
             Assert.Single(themes.OfType<DarkTheme>());
 
             phone.Run("toggle Dark theme");
+            Assert.False(UserSettings.AutomaticTheme);
+            Assert.Empty(themes.OfType<DarkTheme>());
+
+            phone.Run("toggle Automatic");
             Assert.True(UserSettings.AutomaticTheme);
             var light = System.DateTime.Now.Hour >= 7 && System.DateTime.Now.Hour < 19;
+            Assert.Equal(light, !themes.OfType<DarkTheme>().Any());
+            phone.Run(() => ((App)phone.App).SetThemeMode());
             Assert.Equal(light, !themes.OfType<DarkTheme>().Any());
         }
 
@@ -79,6 +85,13 @@ namespace Housing.Tests
                 Assert.Equal("RTL_icon.png", offer.RtlIcon);
                 Assert.Single(phone.App.Resources.MergedDictionaries.OfType<LTRTheme>());
                 Assert.Contains("Settings", phone.Run("show"));
+
+                phone.Run("menu");
+                phone.Run("tap About us");
+                phone.Run("tap Privacy policy");
+                phone.Run("tap RTL_icon.png");
+                Assert.Equal("ar", CultureSettings.CultureService.CurrentCulture.Name);
+                Assert.Contains("[toolbar LTR_icon.png]", phone.Run("show"));
             }
             finally
             {

@@ -88,6 +88,18 @@ namespace Housing.Tests
         }
 
         [Fact]
+        public void ADecisionTheServerRefusesKeepsThePageAndSaysSo()
+        {
+            var phone = TestApp.SignedIn("mona.fathy@lanrono.example");
+            OpenList(phone);
+            phone.Run(() => TestApp.Top(phone).Navigation.PushAsync(new ApproveReservationRequestPage(new HousingRegistration { ID = -1, Status = "Pending" })));
+
+            Assert.Contains("couldn't submit", phone.Run("tap Decline"));
+            phone.Run("tap Close");
+            Assert.IsType<ApproveReservationRequestPage>(TestApp.Top(phone));
+        }
+
+        [Fact]
         public void SubmitChecksHrCodeUnitAndReasonInOrder()
         {
             var phone = TestApp.SignedIn("omar.hassan@lanrono.example");

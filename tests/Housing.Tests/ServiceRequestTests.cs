@@ -70,6 +70,20 @@ namespace Housing.Tests
         }
 
         [Fact]
+        public void ADecisionTheServerRefusesKeepsThePageAndSaysSo()
+        {
+            var phone = TestApp.SignedIn("mona.fathy@lanrono.example");
+            phone.Run("tab 0");
+            phone.Run("tap Service requests");
+            phone.Run(() => TestApp.Top(phone).Navigation.PushAsync(new ApproveServiceRequestPage(new HousingService { ID = -1, Status = "Pending" })));
+
+            Assert.Contains("couldn't submit", phone.Run("tap Accept"));
+            phone.Run("tap Close");
+            Assert.IsType<ApproveServiceRequestPage>(TestApp.Top(phone));
+            Assert.False(((NewServiceRequestViewModel)TestApp.Top(phone).BindingContext).IsBusy);
+        }
+
+        [Fact]
         public void TheEmployeeSeesTheDeclinedRequestWithItsReason()
         {
             var phone = TestApp.SignedIn("ahmed.samir@lanrono.example");

@@ -37,6 +37,9 @@ namespace Housing.Tests
             TestApp.SignedIn("mona.fathy@lanrono.example");
             Assert.True(UserSettings.IsPushNotifAllowed);
             Assert.Equal("HQ", UserSettings.Site);
+            // The directory keeps this member's mail with capitals.
+            TestApp.SignedIn("karim.adel@lanrono.example");
+            Assert.True(UserSettings.IsPushNotifAllowed);
         }
 
         [Theory]

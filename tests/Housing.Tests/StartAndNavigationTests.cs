@@ -1,4 +1,6 @@
 using System;
+using System.Collections.ObjectModel;
+using System.Linq;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -83,6 +85,15 @@ namespace Housing.Tests
                 phone.Run("back");
                 Assert.Empty(PopupNavigation.Instance.PopupStack);
             }
+        }
+
+        [Fact]
+        public void ListToGroupsTrimsTheLastGroupToWhatIsLeft()
+        {
+            var groups = (Collection<object>)new ListToGroupsConverter().Convert(new[] { 1, 2, 3, 4, 5 }, null, "3", null);
+            var items = groups.Select(g => (object[])g.GetType().GetProperty("Items").GetValue(g)).ToList();
+            Assert.Equal(new object[] { 1, 2, 3 }, items[0]);
+            Assert.Equal(new object[] { 4, 5 }, items[1]);
         }
     }
 }
