@@ -13,29 +13,28 @@ namespace Housing
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            int num = 0;
+            int index = 0;
             if (parameter is int)
             {
-                int num2 = (int)parameter;
-                num = num2;
+                index = (int)parameter;
             }
             else
             {
                 string str = parameter as string;
                 if (str != null)
                 {
-                    int.TryParse(str, out num);
+                    int.TryParse(str, out index);
                 }
             }
             IList list = value as IList;
             if (list != null)
             {
                 // An index past the end returns null instead of throwing.
-                if (list.Count <= num)
+                if (list.Count <= index)
                 {
                     return null;
                 }
-                return list[num];
+                return list[index];
             }
             // Values that are not lists pass through unchanged.
             return value;

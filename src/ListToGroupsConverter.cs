@@ -17,8 +17,7 @@ namespace Housing
             int groupSize = 0;
             if (parameter is int)
             {
-                int num = (int)parameter;
-                groupSize = num;
+                groupSize = (int)parameter;
             }
             else
             {
@@ -53,34 +52,34 @@ namespace Housing
         private Collection<object> GetElements(int groupSize, IEnumerable elements)
         {
             Collection<object> collection = new Collection<object>();
-            int num = 0;
+            int position = 0;
             object[] result = null;
-            foreach (object obj in elements)
+            foreach (object element in elements)
             {
                 // A new array is allocated at the start of each group, so completed groups are
                 // never overwritten.
-                if (num == 0)
+                if (position == 0)
                 {
                     result = new object[groupSize];
                 }
-                result[num] = obj;
+                result[position] = element;
                 // Wraps back to 0 when a group fills, which marks it for adding.
-                num = (num + 1) % groupSize;
-                if (num == 0)
+                position = (position + 1) % groupSize;
+                if (position == 0)
                 {
-                    collection.Add(new ListToGroupsConverter.Group<object[]>(result));
+                    collection.Add(new Group<object[]>(result));
                 }
             }
             // Adds the trailing partial group that the loop left unadded.
-            if (num > 0)
+            if (position > 0)
             {
-                if (num < groupSize)
+                if (position < groupSize)
                 {
-                    object[] array = result;
-                    result = new object[num];
-                    Array.Copy(array, result, num);
+                    object[] partialGroup = result;
+                    result = new object[position];
+                    Array.Copy(partialGroup, result, position);
                 }
-                collection.Add(new ListToGroupsConverter.Group<object[]>(result));
+                collection.Add(new Group<object[]>(result));
             }
             return collection;
         }

@@ -11,29 +11,28 @@ namespace Housing
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            int num = 0;
+            int count = 0;
             if (parameter is int)
             {
-                int num2 = (int)parameter;
-                num = num2;
+                count = (int)parameter;
             }
             else
             {
                 string str = parameter as string;
                 if (str != null)
                 {
-                    int.TryParse(str, out num);
+                    int.TryParse(str, out count);
                 }
             }
             // Repeats the value as {item, index} entries; parameter 3 gives indexes 0, 1 and 2.
-            if (num > 0)
+            if (count > 0)
             {
-                object[] array = new object[num];
-                for (int i = 0; i < num; i++)
+                object[] items = new object[count];
+                for (int i = 0; i < count; i++)
                 {
-                    array[i] = new { item = value, index = i };
+                    items[i] = new { item = value, index = i };
                 }
-                return array;
+                return items;
             }
             // A count that is zero, negative or unparsable still yields one entry with index 0.
             return new[] { new { item = value, index = 0 } };
