@@ -150,7 +150,6 @@ namespace Housing
         /// </summary>
         public async Task SubmitRequest()
         {
-            int popup = 0;
             try
             {
                 if (string.IsNullOrEmpty(App.Employee?.PostalCode))
@@ -206,10 +205,6 @@ namespace Housing
                 }
             }
             catch
-            {
-                popup = 1;
-            }
-            if (popup == 1)
             {
                 IsBusy = false;
                 await ShowDialog($"Sorry, We couldn't submit your request now please try again later!{Environment.NewLine}لم نتمكن من تقديم طلبك الآن ، يرجى المحاولة مرة أخرى لاحقًا!");

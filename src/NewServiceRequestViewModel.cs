@@ -40,12 +40,9 @@ namespace Housing
             OnAcceptCommand = new Command(async () => await AcceptServiceRequest());
             OnRejectCommand = new Command(async () => await RejectServiceRequest());
             OnDownloadFileCommand = new Command(async () => await ViewAttachment());
-            if (!string.IsNullOrEmpty(request?.FilePath))
+            if (!string.IsNullOrWhiteSpace(request?.FilePath))
             {
-                if (!string.IsNullOrWhiteSpace(request?.FilePath))
-                {
-                    IsAttachment = true;
-                }
+                IsAttachment = true;
             }
         }
 
@@ -72,12 +69,9 @@ namespace Housing
                 IsRejectionReson = true;
             }
 
-            if (!string.IsNullOrEmpty(request?.FilePath))
+            if (!string.IsNullOrWhiteSpace(request?.FilePath))
             {
-                if (!string.IsNullOrWhiteSpace(request?.FilePath))
-                {
-                    IsAttachment = true;
-                }
+                IsAttachment = true;
             }
         }
         #endregion
@@ -116,11 +110,11 @@ namespace Housing
             get { return _isRejectionReson; }
             set { SetProperty(ref _isRejectionReson, value); }
         }
-        bool _isAttatchment;
+        bool _isAttachment;
         public bool IsAttachment
         {
-            get { return _isAttatchment; }
-            set { SetProperty(ref _isAttatchment, value); }
+            get { return _isAttachment; }
+            set { SetProperty(ref _isAttachment, value); }
         }
         #region NewRequestProps
         ObservableCollection<HousingRest> _restList;
@@ -170,11 +164,11 @@ namespace Housing
             get { return _fileUrl; }
             set { SetProperty(ref _fileUrl, value); }
         }
-        byte[] _fileDate;
+        byte[] _fileData;
         public byte[] FileData
         {
-            get { return _fileDate; }
-            set { SetProperty(ref _fileDate, value); }
+            get { return _fileData; }
+            set { SetProperty(ref _fileData, value); }
         }
         #endregion
         #endregion
@@ -198,14 +192,11 @@ namespace Housing
             try
             {
                 var status = await CheckAndRequestPermissionAsync(new Permissions.StorageRead());
-                if(status != Xamarin.Essentials.PermissionStatus.Granted)
+                if (status != Xamarin.Essentials.PermissionStatus.Granted)
                 {
-                    if (status != Xamarin.Essentials.PermissionStatus.Granted)
-                    {
-                        SimpleDialogNoTitleInverse simpleDialog = new SimpleDialogNoTitleInverse("Housing", "Need to access your phone storage!");
-                        await PopupNavigation.Instance.PushAsync(simpleDialog);
-                        return;
-                    }
+                    SimpleDialogNoTitleInverse simpleDialog = new SimpleDialogNoTitleInverse("Housing", "Need to access your phone storage!");
+                    await PopupNavigation.Instance.PushAsync(simpleDialog);
+                    return;
                 }
                 FileData filedata = await CrossFilePicker.Current.PickFile();
                 // A null result (the picker was cancelled or gave no file) keeps the previous
@@ -278,7 +269,6 @@ namespace Housing
         /// </summary>
         public async Task SubmitRequest()
         {
-            int popup = 0;
             try
             {
                 if(string.IsNullOrEmpty(App.Employee?.PostalCode))
@@ -356,10 +346,6 @@ namespace Housing
                 }
             }
             catch
-            {
-                popup = 1;
-            }
-            if (popup == 1)
             {
                 IsBusy = false;
                 SimpleDialogNoTitleInverse simpleDialog = new SimpleDialogNoTitleInverse("Housing", $"Sorry, We couldn't submit your request now please try again later!{System.Environment.NewLine}لم نتمكن من تقديم طلبك الآن ، يرجى المحاولة مرة أخرى لاحقًا!");
