@@ -19,13 +19,13 @@ namespace Housing
         /// that moment.
         /// </summary>
         static HousingManger defaultInstance = new HousingManger();
-        IHousingService apiResponse;
+        IHousingService apiService;
         //constructors
         HousingManger()
         {
             // The base URL is read once here, so later changes to Constants.WebApiUrl do not reach
             // this instance.
-            apiResponse = RestService.For<IHousingService>(CurrentService);
+            apiService = RestService.For<IHousingService>(CurrentService);
         }
 
         //Properties
@@ -47,7 +47,7 @@ namespace Housing
                 CancellationToken token = cts.Token;
 
                 // Sends a null postal code when App.Employee is null.
-                var result = await apiResponse.GetArEmployeeData(App.Employee?.PostalCode, UserSettings.Site, token);
+                var result = await apiService.GetArEmployeeData(App.Employee?.PostalCode, UserSettings.Site, token);
                 return result;
             }
             catch (Exception e)
@@ -69,7 +69,7 @@ namespace Housing
                 cts.CancelAfter(TimeSpan.FromSeconds(10));
                 CancellationToken token = cts.Token;
 
-                var result = await apiResponse.GetHousingRests(token);
+                var result = await apiService.GetHousingRests(token);
                 return result;
             }
             catch (Exception e)
@@ -88,7 +88,7 @@ namespace Housing
                 cts.CancelAfter(TimeSpan.FromSeconds(10));
                 CancellationToken token = cts.Token;
 
-                var result = await apiResponse.GetServicesHousingRests(token);
+                var result = await apiService.GetServicesHousingRests(token);
                 return result;
             }
             catch (Exception e)
@@ -115,7 +115,7 @@ namespace Housing
 
                 // The result is thrown away, and Refit serializes the request on its own.
                 JsonConvert.SerializeObject(request);
-                var result = await apiResponse.CreateHousingRequest(request, token);
+                var result = await apiService.CreateHousingRequest(request, token);
                 return result;
             }
             catch (Exception e)
@@ -140,7 +140,7 @@ namespace Housing
                 cts.CancelAfter(TimeSpan.FromSeconds(10));
                 CancellationToken token = cts.Token;
 
-                var result = await apiResponse.GetHousingRequests(token);
+                var result = await apiService.GetHousingRequests(token);
                 return result;
             }
             catch (Exception e)
@@ -163,7 +163,7 @@ namespace Housing
                 cts.CancelAfter(TimeSpan.FromSeconds(10));
                 CancellationToken token = cts.Token;
 
-                await apiResponse.AcceptRejectHousingRequests(requestId, type, token);
+                await apiService.AcceptRejectHousingRequests(requestId, type, token);
                 return true;
             }
             catch (Exception e)
@@ -185,7 +185,7 @@ namespace Housing
                 cts.CancelAfter(TimeSpan.FromSeconds(10));
                 CancellationToken token = cts.Token;
 
-                var result = await apiResponse.GetHousingServiceRequests(token);
+                var result = await apiService.GetHousingServiceRequests(token);
                 return result;
             }
             catch (Exception e)
@@ -209,7 +209,7 @@ namespace Housing
                 CancellationToken token = cts.Token;
 
                 JsonConvert.SerializeObject(request);
-                var result = await apiResponse.CreateServiceRequest(request, token);
+                var result = await apiService.CreateServiceRequest(request, token);
                 return result;
             }
             catch (Exception e)
@@ -233,7 +233,7 @@ namespace Housing
                 cts.CancelAfter(TimeSpan.FromSeconds(10));
                 CancellationToken token = cts.Token;
 
-                await apiResponse.AcceptRejectServiceRequests(requestId, type, token);
+                await apiService.AcceptRejectServiceRequests(requestId, type, token);
                 return true;
             }
             catch (Exception e)
@@ -255,7 +255,7 @@ namespace Housing
                 cts.CancelAfter(TimeSpan.FromSeconds(10));
                 CancellationToken token = cts.Token;
 
-                await apiResponse.CreateOfferRequest(offer, token);
+                await apiService.CreateOfferRequest(offer, token);
                 return true;
             }
             catch (Exception e)
@@ -277,7 +277,7 @@ namespace Housing
                 cts.CancelAfter(TimeSpan.FromSeconds(10));
                 CancellationToken token = cts.Token;
 
-                var result = await apiResponse.GetPhoneDirectoryList(token);
+                var result = await apiService.GetPhoneDirectoryList(token);
                 return result;
             }
             catch (Exception e)
@@ -299,7 +299,7 @@ namespace Housing
                 cts.CancelAfter(TimeSpan.FromSeconds(10));
                 CancellationToken token = cts.Token;
 
-                var result = await apiResponse.SendContactUs(contact, token);
+                var result = await apiService.SendContactUs(contact, token);
                 return result;
             }
             catch (Exception e)

@@ -314,9 +314,9 @@ namespace Housing
 
                 string requestUri = Constants.GraphUrl + "beta/me/photo/$value";
 
-                var Request = new HttpRequestMessage(HttpMethod.Get, requestUri);
-                Request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", UserSettings.AccessToken);
-                HttpResponseMessage httpResponseMessage = await httpClient.SendAsync(Request);
+                var request = new HttpRequestMessage(HttpMethod.Get, requestUri);
+                request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", UserSettings.AccessToken);
+                HttpResponseMessage httpResponseMessage = await httpClient.SendAsync(request);
 
                 // The body is read before the status check. On a failed response Image keeps its
                 // previous value.

@@ -10,7 +10,7 @@ namespace Housing
         /// <summary>
         /// Defaults to empty, so the bound label is blank until a message is set.
         /// </summary>
-        public static readonly Xamarin.Forms.BindableProperty MessageProperty = Xamarin.Forms.BindableProperty.Create("Message", typeof(string), typeof(NotificationPopup), string.Empty, Xamarin.Forms.BindingMode.OneWay, null, null, null, null, null);
+        public static readonly Xamarin.Forms.BindableProperty MessageProperty = Xamarin.Forms.BindableProperty.Create(nameof(Message), typeof(string), typeof(NotificationPopup), string.Empty);
         public string Message
         {
             get { return (string)GetValue(MessageProperty); }

@@ -11,8 +11,7 @@ namespace Housing
 		{
 			InitializeComponent();
 
-			var company = "https://intranet.example/sites/policies/SitePages/Policies.aspx";
-			WebView.Source = company;
+			WebView.Source = "https://intranet.example/sites/policies/SitePages/Policies.aspx";
 		}
 
 		protected override void OnAppearing()

@@ -204,7 +204,7 @@ namespace Housing
       // Grid; placement comes from VerticalOptions, the direction-aware HorizontalOptions resource
       // and the margin.
       AbsoluteLayout.SetLayoutFlags(newRequestButton, AbsoluteLayoutFlags.PositionProportional);
-      AbsoluteLayout.SetLayoutBounds(newRequestButton, new Rectangle(1, 1, -1, -1));
+      AbsoluteLayout.SetLayoutBounds(newRequestButton, new Rectangle(1, 1, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
       var newRequestTap = new TapGestureRecognizer();
       newRequestTap.SetBinding(TapGestureRecognizer.CommandProperty, "OnNewRequestCommand");
